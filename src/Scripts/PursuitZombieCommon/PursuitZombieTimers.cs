@@ -1,0 +1,4 @@
+namespace Assets.Scripts.PursuitZombieCommon
+{
+  public delegate void TimerCallback(object param);
+}

@@ -1,0 +1,9 @@
+namespace Assets.Scripts.PursuitZombieGame.Battle.Bullet
+{
+  public enum EffectType
+  {
+    None,
+    Flash,
+    Trace,
+  }
+}

@@ -1,0 +1,91 @@
+using Assets.Scripts.PursuitZombieCommon;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace Assets.Scripts.PursuitZombieMain
+{
+  public class UpgradeSoldier
+  {
+    private readonly int _index;
+    private readonly Transform _canvas;
+    private readonly Text _txtLevel;
+    private readonly Text _txtCoin;
+    private readonly Transform _txtNoMoney;
+    public static int[] List = new int[5]
+    {
+      0,
+      240,
+      480,
+      800,
+      1600
+    };
+
+    public UpgradeSoldier(Transform canvas, int i, Transform txtNoMoney)
+    {
+      this._canvas = canvas;
+      this._txtNoMoney = txtNoMoney;
+      this._index = i;
+      Transform t = canvas.Find("lock");
+      t.gameObject.SetActive(UpgradeSoldier.List[i] > PursuitZombieMainUI.GetKill());
+      Text component1 = t.Find("Numtxt").GetComponent<Text>();
+      component1.text = PursuitZombieMainUI.GetKill().ToString();
+      Button component2 = canvas.Find("btnUp").GetComponent<Button>();
+      component2.onClick.AddListener(new UnityAction(this.OnClickUp));
+      this._txtLevel = canvas.Find("btnUp/gradetxt").GetComponent<Text>();
+      this._txtCoin = canvas.Find("btnUp/Text").GetComponent<Text>();
+      this.UpdateLevel();
+    }
+
+    private void UpdateLevel()
+    {
+      this._txtLevel.text = "LV " + (object) UpgradeSoldier.GetSoldier(this._index);
+      this._txtCoin.text = this.GetCoin().ToString();
+    }
+
+    private int GetCoin()
+    {
+      int soldier = UpgradeSoldier.GetSoldier(this._index);
+      return soldier * 100;
+    }
+
+    private void OnClickUp()
+    {
+      if (PursuitZombieMainUI.GetCoin() < this.GetCoin())
+      {
+        this.ShowNoMoney();
+      }
+      else
+      {
+        PursuitZombieMainUI.DecCoin(this.GetCoin());
+        UpgradeSoldier.SetSoldier(this._index, UpgradeSoldier.GetSoldier(this._index) + 1);
+        this.UpdateLevel();
+      }
+    }
+
+    public static void SetSoldier(int index, int level)
+    {
+      PlayerPrefs.SetInt("soldier" + (object) index, level);
+    }
+
+    public static int GetSoldier(int index)
+    {
+      return PlayerPrefs.GetInt("soldier" + (object) index, 1);
+    }
+
+    private void ShowNoMoney()
+    {
+      this._txtNoMoney.gameObject.SetActive(true);
+      if (PursuitZombieTimers.Inst.Exists(new TimerCallback(this.ShowNoMoneyHandler)))
+        return;
+      PursuitZombieTimers.Inst.Add(1f, 1, new TimerCallback(this.ShowNoMoneyHandler));
+    }
+
+    private void ShowNoMoneyHandler(object param)
+    {
+      if (!((Object) this._txtNoMoney != (Object) null) || !((Object) ((Component) this._txtNoMoney).gameObject != (Object) null))
+        return;
+      ((Component) this._txtNoMoney).gameObject.SetActive(false);
+    }
+  }
+}
