@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Assets.Scripts.Common;
 using Assets.Scripts.PursuitZombieCommon;
 using Assets.Scripts.PursuitZombieGame.Battle;
 using UnityEngine;
@@ -103,6 +104,40 @@ namespace Tests
             BattlePool.Despawn(next);
             Host.Frame();
             Assert.False(next);
+        }
+    
+        [Fact]
+        public void PlaySoundPlaysAClipFromResourcesAndLogsAMissingOne()
+        {
+            var errors = new List<string>();
+            Application.LogCallback log = (condition, stackTrace, type) =>
+            {
+                if (type == LogType.Error) errors.Add(condition);
+            };
+            Application.logMessageReceived += log;
+            try
+            {
+                PlaySound sound = new GameObject("sound").AddComponent<PlaySound>();
+                sound.Play("shoot");
+                Assert.Equal("shoot", sound.GetComponent<AudioSource>().clip.name);
+                sound.Play("missing");
+                Assert.Equal(new[] { "Sounds/missing" }, errors);
+            }
+            finally
+            {
+                Application.logMessageReceived -= log;
+            }
+        }
+
+        [Fact]
+        public void ExistTimeDestroysItsObjectAfterItsTime()
+        {
+            var go = new GameObject("shortLived");
+            go.AddComponent<ExistTime>().Time = 1;
+            Host.Frame(45);
+            Assert.True(go);
+            Host.Frame(10);
+            Assert.False(go);
         }
     }
 }

@@ -63,7 +63,7 @@ namespace UnityEngine
             return target + (change + temp) * exp;
         }
 
-        public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
+        public override string ToString() => FormattableString.Invariant($"({x:0.00}, {y:0.00}, {z:0.00})");
     }
 
     public struct Quaternion
