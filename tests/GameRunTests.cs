@@ -189,8 +189,7 @@ namespace Tests
         {
             StartRun();
             Host.Frame(100);
-            PlaceZombie(Children("Player/Soldiers").Single().position + new Vector3(0, 0, 1));
-            RunUntil(() => Active("GameCanvas/Gameover"), 100);
+            LoseTheLastSoldier();
             int score = PursuitZombieScores.Inst.GetScore();
             Assert.Equal(score.ToString(), Text("GameCanvas/Gameover/Coin"));
             Click("GameCanvas/Gameover/btnAgain");

@@ -35,6 +35,8 @@ namespace Tests
 
         protected static void StartRun()
         {
+            // A scene's Start calls, which wire its buttons, come with its first frame.
+            Host.Frame();
             Click("MainCanvas/Main/btnStart");
             Assert.Equal("game_0", Scene);
             Host.Frame();
@@ -56,6 +58,12 @@ namespace Tests
             UnityEngine.Object.Destroy(marker);
             Transform zombies = ZombieCreate.Inst.GetZombies();
             return zombies.GetChild(zombies.childCount - 1);
+        }
+
+        protected static void LoseTheLastSoldier()
+        {
+            PlaceZombie(Host.Find("Player/Soldiers").transform.GetChild(0).position + new Vector3(0, 0, 1));
+            RunUntil(() => Active("GameCanvas/Gameover"), 100);
         }
 
         // Presses the screen where the main camera sees a world point.

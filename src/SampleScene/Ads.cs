@@ -79,6 +79,7 @@ namespace Assets.SampleScene
             Inst = this;
             // Keeps this object across scene loads so Inst stays valid for every scene.
             DontDestroyOnLoad(this);
+            Application.logMessageReceived += HandleLog;
 
             // Replaces whatever value the inspector gave PauseCount.
             PauseCount = 3;
@@ -102,7 +103,7 @@ namespace Assets.SampleScene
 
             // && binds tighter than ||, so Unity Ads readiness is checked whether or not ShowAdmob
             // is set.
-            if (ShowAdmob && _admob.isRewardedVideoReady() || Advertisement.IsReady(UnityGameId))
+            if (ShowAdmob && _admob.isRewardedVideoReady() || Advertisement.IsReady(RewardedPlacementId))
             {
                 Debug.Log("---IsReadyReward");
                 return true;
@@ -119,12 +120,41 @@ namespace Assets.SampleScene
 
         public bool ShowAd(bool skipCount = false)
         {
-            return false;
+            // Each counted pass adds one; only every PauseCount-th pass goes on to show an ad.
+            if (skipCount == false)
+            {
+                _pauseCount++;
+                if (_pauseCount < PauseCount)
+                {
+                    return false;
+                }
+            }
+
+            // While AdsTime is above 0, no ad shows before AdsTime seconds since _adsTime.
+            if (AdsTime > 0 && Time.time - _adsTime < AdsTime)
+            {
+                return false;
+            }
+
+            if (ShowInterstitial() == false)
+            {
+                return false;
+            }
+
+            _pauseCount = 0;
+            return true;
         }
 
         private bool ShowInterstitial()
         {
-            return false;
+            // Tries the preferred network first, then the other, as ShowRewarded does.
+            bool show = ShowAdmob ? ShowAdmobInterstitial() : ShowUnityInterstitial();
+            if (show == false)
+            {
+                show = !ShowAdmob ? ShowAdmobInterstitial() : ShowUnityInterstitial();
+            }
+
+            return show;
         }
 
         public void ShowRewarded(Action done, Action close)
@@ -181,12 +211,26 @@ namespace Assets.SampleScene
 
         private bool ShowUnityInterstitial()
         {
-            return false;
+            if (Advertisement.IsReady() == false)
+            {
+                return false;
+            }
+
+            Advertisement.Show();
+            return true;
         }
 
         private bool ShowUnityRewarded()
         {
-            return false;
+            if (Advertisement.IsReady(RewardedPlacementId) == false)
+            {
+                return false;
+            }
+
+            ShowOptions options = new ShowOptions();
+            options.resultCallback = HandleRewardedShowResult;
+            Advertisement.Show(RewardedPlacementId, options);
+            return true;
         }
 
 
@@ -253,12 +297,25 @@ namespace Assets.SampleScene
 
         private bool ShowAdmobInterstitial()
         {
-            return false;
+            if (_admob == null || _admob.isInterstitialReady() == false)
+            {
+                return false;
+            }
+
+            _admob.showInterstitial();
+            return true;
         }
 
         private bool ShowAdmobRewardVideo()
         {
-            return false;
+            // OnRewardedVideoEvent gets the result.
+            if (_admob == null || _admob.isRewardedVideoReady() == false)
+            {
+                return false;
+            }
+
+            _admob.showRewardedVideo();
+            return true;
         }
 
         private void OnInterstitialEvent(string eventName, string msg)

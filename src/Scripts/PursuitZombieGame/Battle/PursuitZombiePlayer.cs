@@ -168,7 +168,23 @@ namespace Assets.Scripts.PursuitZombieGame.Battle
 
         private void ShowInvincibleFx()
         {
+            GameObject fx = PursuitZombieList.Inst.InvincibleFx;
+            if (fx == null)
+            {
+                Debug.LogError("");
+                return;
+            }
 
+            GameObject go = BattlePool.Spawn(fx);
+            if (go == null)
+            {
+                Debug.LogError("");
+                return;
+            }
+
+            // Parented to the player, the effect moves with it while it lasts.
+            go.transform.SetParent(this.transform);
+            go.transform.position = this.transform.position;
         }
 
         private void ResetInvinble(object param)
