@@ -35,8 +35,6 @@ namespace Tests
 
         protected static void StartRun()
         {
-            // A scene's Start calls, which wire its buttons, come with its first frame.
-            Host.Frame();
             Click("MainCanvas/Main/btnStart");
             Assert.Equal("game_0", Scene);
             Host.Frame();

@@ -56,7 +56,6 @@ namespace Tests
         {
             PursuitZombieMainUI.AddKill(480);
             Host.Load("Main");
-            Host.Frame();
             Click("MainCanvas/Main/btnUpgrade");
             Assert.Equal("480", Text(Upgrade + "soldier1/lock/Numtxt"));
             Assert.False(Active(Upgrade + "soldier1/lock"));
@@ -95,7 +94,6 @@ namespace Tests
             BulletUpgradeUI.SetLevel(29);
             PursuitZombieMainUI.AddCoin(3000);
             Host.Load("Main");
-            Host.Frame();
             Click(button);
             Assert.Equal(30, BulletUpgradeUI.GetLevel());
             Assert.False(Active(button));

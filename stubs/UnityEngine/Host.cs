@@ -71,14 +71,23 @@ namespace UnityEngine
             return slash < 0 || root == null ? root : root.transform.Find(path.Substring(slash + 1))?.gameObject;
         }
 
-        // Clicks the button at path when it is active in the hierarchy.
+        // Clicks the button at path when it is active in the hierarchy. As in Unity, a click comes
+        // after the Start calls of the scene's components.
         public static bool Click(string path)
         {
+            Pass(null);
             GameObject go = Find(path);
             Button button = go?.GetComponent<Button>();
             if (button == null || !go.activeInHierarchy) return false;
             if (EventSystem.current) EventSystem.current.currentSelectedGameObject = go;
-            button.onClick.Invoke();
+            try
+            {
+                button.onClick.Invoke();
+            }
+            catch (Exception e)
+            {
+                Application.Log(e, e.StackTrace, LogType.Exception);
+            }
             return true;
         }
 

@@ -28,8 +28,6 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object obj) => ((obj as Component)?.gameObject ?? (GameObject)obj).transform.root.gameObject.kept = true;
 
         public static T Instantiate<T>(T original) where T : Object => (T)(Object)Host.Clone(original as GameObject);
-
-        public override string ToString() => name;
     }
 
     public sealed class GameObject : Object
@@ -46,8 +44,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; }
-
-        public GameObject gameObject => this;
 
         public bool activeSelf { get; internal set; } = true;
 
