@@ -32,6 +32,10 @@ namespace Tests
             Click("MainCanvas/Main/btnReward");
             Assert.Equal(new[] { "[ad] Unity Ads rewardedVideo played to its end" }, _ads);
             Assert.Equal(200, PursuitZombieMainUI.GetCoin());
+            // The reward is the amount set on RewardedVideoUI.
+            Find<RewardedVideoUI>("MainUI").AddCoint = 50;
+            Click("MainCanvas/Main/btnReward");
+            Assert.Equal(250, PursuitZombieMainUI.GetCoin());
             // Ads keeps the log and draws it over the screen.
             Assert.Contains(Host.Labels, label => label.Contains("[Log] : [ad] Unity Ads rewardedVideo"));
         }

@@ -41,7 +41,7 @@ namespace Tests
             Assert.Equal(8, roads.Count);
             Assert.All(roads, road => Assert.True(road.position.z + 10 >= Player.position.z));
             Assert.True(roads.Max(road => road.position.z) > Player.position.z + 100);
-            // SmoothDamp starts from rest every frame, so the camera trails a few units behind.
+            // SmoothDamp eases the camera after the player, so it trails a little behind.
             Assert.InRange(Player.position.z - 8 - Camera.main.transform.position.z, 0, 3);
         }
 
@@ -52,6 +52,10 @@ namespace Tests
             StartRun();
             int[] types = Children("Player/Soldiers").Select(s => s.GetComponent<SoldierAI>().RoleType).ToArray();
             Assert.Equal(new[] { 0, 1, 2 }, types);
+            // A soldier gained later may be any unlocked type, the highest too.
+            for (int i = 0; i < 20; i++) PursuitZombiePlayer.Inst.CreateSoldier();
+            int[] gained = Children("Player/Soldiers").Skip(3).Select(s => s.GetComponent<SoldierAI>().RoleType).ToArray();
+            Assert.Equal(new[] { 0, 1, 2 }, gained.Distinct().OrderBy(t => t));
         }
 
         [Fact]
@@ -108,6 +112,16 @@ namespace Tests
             RunUntil(() => Hit(zombie), 60);
             Assert.True(homing.transform.position.x > 1);
             Assert.Equal(0, plain.transform.position.x, 2);
+
+            // Reused from the pool, a homing bullet looks for the nearest zombie ahead again.
+            Transform old = PlaceZombie(Ahead(-3, 6));
+            Transform ahead = PlaceZombie(Ahead(3, 14));
+            homing = Shoot(4, Ahead(0, 1) + new Vector3(0, 0.5f, 0), Ahead(0, 30));
+            Host.Frame(4);
+            homing.Dispose();
+            Assert.Same(homing, Shoot(4, Ahead(0, 10) + new Vector3(0, 0.5f, 0), Ahead(0, 30)));
+            RunUntil(() => Hit(ahead), 60);
+            Assert.False(Hit(old));
         }
 
         [Fact]
@@ -178,6 +192,14 @@ namespace Tests
             Assert.Equal(2, Children("ZombieCreate/Zombies").Count());
             Host.Frame(60);
             Assert.False(Active("GameCanvas/Gameover"));
+
+            // While the squad is invincible, a zombie takes no soldier and the run goes on.
+            PursuitZombiePlayer.Inst.SetInvincible(3);
+            PlaceZombie(Children("Player/Soldiers").Single().position + new Vector3(0, 0, 1));
+            Host.Frame(60);
+            Assert.Equal(1, PursuitZombiePlayer.Inst.GetSoldierCount);
+            Assert.False(Active("GameCanvas/Gameover"));
+            Host.Frame(100);
 
             PlaceZombie(Children("Player/Soldiers").Single().position + new Vector3(0, 0, 1));
             RunUntil(() => Active("GameCanvas/Gameover"), 100);

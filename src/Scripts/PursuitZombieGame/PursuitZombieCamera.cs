@@ -24,6 +24,7 @@ namespace Assets.Scripts.PursuitZombieGame
         private float _posTempX;
         private float _posTempY;
         private float _posTempZ;
+        private Vector3 _speedTemp;
         //初始化相机
 
         void Awake()
@@ -44,10 +45,7 @@ namespace Assets.Scripts.PursuitZombieGame
                 return;
             }
             var temp = new Vector3(Target.position.x + _posTempX, Target.position.y + _posTempY, Target.position.z + _posTempZ);
-            //偏移速度付给0，方便计算偏移渐变速度
-            var speedTemp = Vector3.zero;
-
-            transform.position = Vector3.SmoothDamp(transform.position, temp, ref speedTemp, SmoothTime);
+            transform.position = Vector3.SmoothDamp(transform.position, temp, ref _speedTemp, SmoothTime);
         }
 
         public void SetTarget(Transform target)

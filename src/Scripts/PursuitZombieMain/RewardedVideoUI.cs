@@ -90,7 +90,7 @@ namespace Assets.Scripts.PursuitZombieMain
     {
       Ads.Inst.ShowRewarded((Action) (() =>
       {
-        PursuitZombieMainUI.AddCoin(200);
+        PursuitZombieMainUI.AddCoin(this.AddCoint);
       }), (Action) null);
     }
   }

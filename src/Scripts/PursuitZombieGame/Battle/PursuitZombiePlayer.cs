@@ -118,9 +118,9 @@ namespace Assets.Scripts.PursuitZombieGame.Battle
                         break;
                     }
                 }
-                // Integer Random.Range excludes maxSoldierIndex, so 3 yields 0, 1 or 2, and 0
-                // yields 0.
-                index = UnityEngine.Random.Range(0, maxSoldierIndex);
+                // Integer Random.Range excludes its maximum, so the + 1 keeps the highest unlocked
+                // type in reach, as in Start: 2 yields 0, 1 or 2, and 0 yields 0.
+                index = UnityEngine.Random.Range(0, maxSoldierIndex + 1);
                 Debug.Log("CreateSoldier" + index);
             }
 

@@ -40,7 +40,8 @@ namespace Assets.Scripts.PursuitZombieGame.Battle.Bullet
         private float _time;
         /// <summary>
         /// The cached homing target: once one is found, no new search runs while it exists, and
-        /// Unity's null check treats a destroyed target as missing, so a new search follows.
+        /// Unity's null check treats a destroyed target as missing, so a new search follows. Each
+        /// enable clears it, so a bullet reused from the pool searches again.
         /// </summary>
         private Transform _nearestEnemy;
         private int _traceCount = 0;
@@ -50,6 +51,7 @@ namespace Assets.Scripts.PursuitZombieGame.Battle.Bullet
             _time = Time.time + BulletTime;
             Cast = null;
             CastCount = 0;
+            _nearestEnemy = null;
         }
 
         void FixedUpdate()

@@ -87,7 +87,8 @@ namespace Assets.Scripts.PursuitZombieGame.Battle.Zombie
         /// </summary>
         public void Hit(SoldierBullet bullet)
         {
-            if (_hpBar == null)
+            //已死的僵尸不再结算
+            if (_hpBar == null || _hp <= 0)
                 return;
 
             _hp -= bullet.GetAtk();

@@ -27,12 +27,12 @@ namespace Assets.Scripts.PursuitZombieGame.Battle.Zombie
                     if (ZombieCreate.Inst != null)
                         ZombieCreate.Inst.CreateZombie(other.transform);
                     Destroy(other.gameObject);
-                }
                 
-                if (PursuitZombiePlayer.Inst.GetSoldierCount <= 1)
-                {
-                    //全军覆没
-                    PursuitZombieGameUI.Inst.GameOver(true);
+                    if (PursuitZombiePlayer.Inst.GetSoldierCount <= 1)
+                    {
+                        //全军覆没
+                        PursuitZombieGameUI.Inst.GameOver(true);
+                    }
                 }
             }
         }
