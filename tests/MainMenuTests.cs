@@ -20,15 +20,17 @@ namespace Tests
         }
 
         [Fact]
-        public void AboutOpensTheHelpInChineseUntilEnglishIsChosen()
+        public void AboutOpensTheHelpInTheLabelsLanguage()
         {
-            Click("MainCanvas/Main/btnExplain");
-            Assert.StartsWith("游戏怎么玩", Text("MainCanvas/Explain/Text"));
-            Click("MainCanvas/Explain/btnClose");
-            Assert.False(Active("MainCanvas/Explain"));
-            Click("MainCanvas/Main/btnEnglish");
+            // With no choice stored, the help follows the device's language, English here, as the labels do.
             Click("MainCanvas/Main/btnExplain");
             Assert.StartsWith("How to play", Text("MainCanvas/Explain/Text"));
+            Assert.Equal("Start", Text("MainCanvas/Main/btnStart/Text"));
+            Click("MainCanvas/Explain/btnClose");
+            Assert.False(Active("MainCanvas/Explain"));
+            Click("MainCanvas/Main/btnChinese");
+            Click("MainCanvas/Main/btnExplain");
+            Assert.StartsWith("游戏怎么玩", Text("MainCanvas/Explain/Text"));
         }
 
         [Fact]
@@ -107,10 +109,12 @@ namespace Tests
             Click("MainCanvas/Main/btnChinese");
             Assert.Equal("开始游戏", Text("MainCanvas/Main/btnStart/Text"));
             Assert.Equal("闪电兵", Text(Upgrade + "soldier1/name"));
+            Assert.Equal("散弹射击", Text(Upgrade + "soldier2/skill"));
             Assert.Equal("导弹跟踪", Text(Upgrade + "soldier4/skill"));
             Click("MainCanvas/Main/btnEnglish");
             Assert.Equal("Start", Text("MainCanvas/Main/btnStart/Text"));
             Assert.Equal("Lightning", Text(Upgrade + "soldier1/name"));
+            Assert.Equal("Shotgun shot", Text(Upgrade + "soldier2/skill"));
             Assert.Equal("Missile tracking", Text(Upgrade + "soldier4/skill"));
         }
 

@@ -364,13 +364,13 @@ namespace Assets.SampleScene
         private string _logInfo;
 
         /// <summary>
-        /// Matches Application.LogCallback. One entry is dropped per call once the count passes 20,
-        /// so normal logs hold it at 21, while an exception adds two entries, message and stack
-        /// trace, and raises it by one.
+        /// Matches Application.LogCallback. Entries are dropped until at most 20 remain before each
+        /// call adds its own, so the queue holds at most 22: an exception adds two entries, message
+        /// and stack trace.
         /// </summary>
         public void HandleLog(string logString, string stackTrace, LogType type)
         {
-            if (_logQueue.Count > 20)
+            while (_logQueue.Count > 20)
             {
                 _logQueue.Dequeue();
             }

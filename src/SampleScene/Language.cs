@@ -89,9 +89,9 @@ namespace Assets.SampleScene
 
         public static bool IsChinese()
         {
-            // A missing preference counts as Chinese; any stored value other than
-            // SystemLanguage.Chinese counts as not Chinese.
-            return PlayerPrefs.GetInt("language", (int) SystemLanguage.Chinese) == (int) SystemLanguage.Chinese;
+            // A missing preference falls back to the device's system language, as GetStr does; any
+            // other value than SystemLanguage.Chinese counts as not Chinese.
+            return PlayerPrefs.GetInt("language", (int) Application.systemLanguage) == (int) SystemLanguage.Chinese;
         }
 
         /// <summary>
@@ -121,9 +121,10 @@ namespace Assets.SampleScene
         public static bool FindLanguage(string key, bool allMatch, out List<string> languageList, out string english,
             out int begin, out int end)
         {
-            // Stops at the first hit in the dictionary's enumeration order, so when a text
-            // contains two phrases, the entry reached first decides.
-            foreach (var kv in LanguageDictionary)
+            // Longer English keys are tried first, so "MaxDistance" is found before "Distance"
+            // inside it; the first hit stops the search, and among keys of one length the entry
+            // reached first in the dictionary decides.
+            foreach (var kv in LanguageDictionary.OrderByDescending(e => e.Key.Length))
             {
                 english = kv.Key;
                 languageList = kv.Value;
