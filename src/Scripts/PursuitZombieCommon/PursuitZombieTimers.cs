@@ -6,7 +6,7 @@ namespace Assets.Scripts.PursuitZombieCommon
   public class PursuitZombieTimers
   {
     private static PursuitZombieTimers _inst;
-    private readonly List<Anymous_T> _timers = new List<Anymous_T>();
+    private readonly List<Timer> _timers = new List<Timer>();
 
     public static PursuitZombieTimers Inst
     {
@@ -25,14 +25,14 @@ namespace Assets.Scripts.PursuitZombieCommon
 
     public void Add(float interval, int repeat, TimerCallback callback, object param = null)
     {
-      Anymous_T timer = new Anymous_T();
+      Timer timer = new Timer();
       timer.Set(interval, repeat, callback, param);
       this._timers.Add(timer);
     }
 
     public void Remove(TimerCallback callback)
     {
-      foreach (Anymous_T timer in this._timers)
+      foreach (Timer timer in this._timers)
       {
         if (timer.callback == callback)
           timer.deleted = true;
@@ -46,7 +46,7 @@ namespace Assets.Scripts.PursuitZombieCommon
 
     public void Update()
     {
-      foreach (Anymous_T timer in this._timers.ToArray())
+      foreach (Timer timer in this._timers.ToArray())
       {
         if (timer.deleted)
           continue;

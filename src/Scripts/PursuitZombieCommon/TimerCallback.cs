@@ -9,7 +9,7 @@ namespace Assets.Scripts.PursuitZombieCommon
     public delegate void TimerCallback(object param);
 
     // 存储定时器相关参数的类
-    class Anymous_T
+    class Timer
     {
         public float interval;
         public int repeat;
@@ -18,7 +18,7 @@ namespace Assets.Scripts.PursuitZombieCommon
         public float elapsed;
         public bool deleted;
 
-        public Anymous_T()
+        public Timer()
         {
         }
 
