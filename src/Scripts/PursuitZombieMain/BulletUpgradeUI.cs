@@ -1,6 +1,5 @@
 using Assets.Scripts.PursuitZombieCommon;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Assets.Scripts.PursuitZombieMain
@@ -17,7 +16,7 @@ namespace Assets.Scripts.PursuitZombieMain
     {
       this._txtNoMoney = txtNoMoney;
       this._btnBullet = main.Find("bullet/btnUpgradeLife");
-      this._btnBullet.GetComponent<Button>().onClick.AddListener(new UnityAction(this.OnUpgradeBullet));
+      this._btnBullet.GetComponent<Button>().onClick.AddListener(this.OnUpgradeBullet);
       this._bulletCount = main.Find("bullet/btnUpgradeLife/coinText").GetComponent<Text>();
       this._bulletProgress = main.Find("bullet/lifeSlider").GetComponent<Slider>();
       this.Update();
@@ -25,7 +24,7 @@ namespace Assets.Scripts.PursuitZombieMain
 
     private void OnUpgradeBullet()
     {
-      if ((double) BulletUpgradeUI.GetLevel() >= (double) this.BulletLevel)
+      if (BulletUpgradeUI.GetLevel() >= this.BulletLevel)
         return;
       if (PursuitZombieMainUI.GetCoin() < BulletUpgradeUI.GetCoin())
       {
@@ -42,22 +41,22 @@ namespace Assets.Scripts.PursuitZombieMain
     private void ShowNoMoney()
     {
       this._txtNoMoney.gameObject.SetActive(true);
-      if (PursuitZombieTimers.Inst.Exists(new TimerCallback(this.ShowNoMoneyHandler)))
+      if (PursuitZombieTimers.Inst.Exists(this.ShowNoMoneyHandler))
         return;
-      PursuitZombieTimers.Inst.Add(1f, 1, new TimerCallback(this.ShowNoMoneyHandler));
+      PursuitZombieTimers.Inst.Add(1f, 1, this.ShowNoMoneyHandler);
     }
 
     private void ShowNoMoneyHandler(object param)
     {
-      if (!((Object) this._txtNoMoney != (Object) null) || !((Object) ((Component) this._txtNoMoney).gameObject != (Object) null))
+      if (this._txtNoMoney == null || this._txtNoMoney.gameObject == null)
         return;
-      ((Component) this._txtNoMoney).gameObject.SetActive(false);
+      this._txtNoMoney.gameObject.SetActive(false);
     }
 
     private void Update()
     {
-      if ((double) BulletUpgradeUI.GetLevel() < (double) this.BulletLevel)
-        this._bulletCount.text = string.Empty + (object) BulletUpgradeUI.GetCoin();
+      if (BulletUpgradeUI.GetLevel() < this.BulletLevel)
+        this._bulletCount.text = BulletUpgradeUI.GetCoin().ToString();
       else
         this._btnBullet.gameObject.SetActive(false);
       this._bulletProgress.value = BulletUpgradeUI.GetLevel() / this.BulletLevel;

@@ -1,7 +1,6 @@
 using Assets.SampleScene;
 using Assets.Scripts.PursuitZombieCommon;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Assets.Scripts.PursuitZombieMain
@@ -17,8 +16,8 @@ namespace Assets.Scripts.PursuitZombieMain
     {
       this._canvas = t;
       this._txtNoMoney = txtNoMoney;
-      this._canvas.Find("Item0/btnUpgrade").GetComponent<Button>().onClick.AddListener(new UnityAction(this.OnAddItem0));
-      this._canvas.Find("Item1/btnUpgrade").GetComponent<Button>().onClick.AddListener(new UnityAction(this.OnAddItem1));
+      this._canvas.Find("Item0/btnUpgrade").GetComponent<Button>().onClick.AddListener(this.OnAddItem0);
+      this._canvas.Find("Item1/btnUpgrade").GetComponent<Button>().onClick.AddListener(this.OnAddItem1);
       if (!PlayerPrefs.HasKey("Item0"))
         PursuitZombieItemUI.AddCount("Item0", 3);
       if (!PlayerPrefs.HasKey("Item1"))
@@ -30,16 +29,16 @@ namespace Assets.Scripts.PursuitZombieMain
     private void ShowNoMoney()
     {
       this._txtNoMoney.gameObject.SetActive(true);
-      if (PursuitZombieTimers.Inst.Exists(new TimerCallback(this.ShowNoMoneyHandler)))
+      if (PursuitZombieTimers.Inst.Exists(this.ShowNoMoneyHandler))
         return;
-      PursuitZombieTimers.Inst.Add(1f, 1, new TimerCallback(this.ShowNoMoneyHandler));
+      PursuitZombieTimers.Inst.Add(1f, 1, this.ShowNoMoneyHandler);
     }
 
     private void ShowNoMoneyHandler(object param)
     {
-      if (!((Object) this._txtNoMoney != (Object) null) || !((Object) ((Component) this._txtNoMoney).gameObject != (Object) null))
+      if (this._txtNoMoney == null || this._txtNoMoney.gameObject == null)
         return;
-      ((Component) this._txtNoMoney).gameObject.SetActive(false);
+      this._txtNoMoney.gameObject.SetActive(false);
     }
 
     private void OnAddItem0()
@@ -68,8 +67,7 @@ namespace Assets.Scripts.PursuitZombieMain
 
     private void UpdateItem(string key)
     {
-      Text component = this._canvas.Find(key + "/txtCount").GetComponent<Text>();
-      component.text = Language.GetStr("数量", false) + "：" + (object) PursuitZombieItemUI.GetCount(key);
+      this._canvas.Find(key + "/txtCount").GetComponent<Text>().text = Language.GetStr("数量", false) + "：" + PursuitZombieItemUI.GetCount(key);
     }
 
     public static int GetCount(string key)
@@ -79,14 +77,12 @@ namespace Assets.Scripts.PursuitZombieMain
 
     public static void AddCount(string key, int count = 1)
     {
-      int count1 = PursuitZombieItemUI.GetCount(key);
-      PlayerPrefs.SetInt(key, count1 + count);
+      PlayerPrefs.SetInt(key, PursuitZombieItemUI.GetCount(key) + count);
     }
 
     public static void DecItemCount(string key)
     {
-      int count = PursuitZombieItemUI.GetCount(key);
-      PlayerPrefs.SetInt(key, count - 1);
+      PlayerPrefs.SetInt(key, PursuitZombieItemUI.GetCount(key) - 1);
     }
   }
 }

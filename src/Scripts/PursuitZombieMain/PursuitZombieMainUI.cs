@@ -1,7 +1,6 @@
 using Assets.SampleScene;
 using Assets.Scripts.PursuitZombieCommon;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -23,25 +22,21 @@ namespace Assets.Scripts.PursuitZombieMain
       Transform upgrade = this._canvas.transform.Find("Upgrade");
       Transform item = this._canvas.transform.Find("Item");
       Transform txtNoMoney = this._canvas.transform.Find("txtNoMoney");
-      Button component1 = main.Find("btnStart").GetComponent<Button>();
-      component1.onClick.AddListener(new UnityAction(this.OnLoadGame));
-      Button component2 = main.Find("btnExplain").GetComponent<Button>();
-      component2.onClick.AddListener((UnityAction) (() =>
+      main.Find("btnStart").GetComponent<Button>().onClick.AddListener(this.OnLoadGame);
+      main.Find("btnExplain").GetComponent<Button>().onClick.AddListener(() =>
       {
-        ((Component) explain).gameObject.SetActive(true);
-      }));
-      Button component3 = main.Find("btnUpgrade").GetComponent<Button>();
-      component3.onClick.AddListener((UnityAction) (() =>
+        explain.gameObject.SetActive(true);
+      });
+      main.Find("btnUpgrade").GetComponent<Button>().onClick.AddListener(() =>
       {
-        ((Component) upgrade).gameObject.SetActive(true);
-      }));
-      Button component4 = main.Find("btnItem").GetComponent<Button>();
-      component4.onClick.AddListener((UnityAction) (() =>
+        upgrade.gameObject.SetActive(true);
+      });
+      main.Find("btnItem").GetComponent<Button>().onClick.AddListener(() =>
       {
-        ((Component) item).gameObject.SetActive(true);
-      }));
+        item.gameObject.SetActive(true);
+      });
       this._txtCoin = main.Find("Coin/Text").GetComponent<Text>();
-      this.BtnClose(new Transform[3]
+      this.BtnClose(new Transform[]
       {
         explain,
         upgrade,
@@ -52,7 +47,7 @@ namespace Assets.Scripts.PursuitZombieMain
       new BulletUpgradeUI(main, txtNoMoney);
       if (!PursuitZombieMainUI.OpenUpgrade)
         return;
-      ((Component) upgrade).gameObject.SetActive(true);
+      upgrade.gameObject.SetActive(true);
       PursuitZombieMainUI.OpenUpgrade = false;
     }
 
@@ -64,25 +59,24 @@ namespace Assets.Scripts.PursuitZombieMain
     private void OnLoadGame()
     {
       int level = 0;
-      SceneManager.LoadScene("game_" + (object) level);
+      SceneManager.LoadScene("game_" + level);
     }
 
     private void BtnClose(Transform[] transforms)
     {
       foreach (Transform t in transforms)
       {
-        Transform transform = t.Find("btnClose");
-        if ((Object) transform == (Object) null)
+        Transform btnClose = t.Find("btnClose");
+        if (btnClose == null)
         {
-          Debug.LogError((object) (((Object) t).name + " not have close"));
+          Debug.LogError(t.name + " not have close");
         }
         else
         {
-          Button component = transform.GetComponent<Button>();
-          component.onClick.AddListener((UnityAction) (() =>
+          btnClose.GetComponent<Button>().onClick.AddListener(() =>
           {
-            ((Component) t).gameObject.SetActive(false);
-          }));
+            t.gameObject.SetActive(false);
+          });
         }
       }
     }
@@ -96,8 +90,7 @@ namespace Assets.Scripts.PursuitZombieMain
     {
       if (PlayerPrefs.HasKey("coin"))
       {
-        int coin1 = PursuitZombieMainUI.GetCoin();
-        PlayerPrefs.SetInt("coin", coin1 + coin);
+        PlayerPrefs.SetInt("coin", PursuitZombieMainUI.GetCoin() + coin);
       }
       else
         PlayerPrefs.SetInt("coin", coin);
@@ -107,8 +100,7 @@ namespace Assets.Scripts.PursuitZombieMain
     {
       if (PlayerPrefs.HasKey("coin"))
       {
-        int coin1 = PursuitZombieMainUI.GetCoin();
-        PlayerPrefs.SetInt("coin", coin1 - coin);
+        PlayerPrefs.SetInt("coin", PursuitZombieMainUI.GetCoin() - coin);
       }
       else
         PlayerPrefs.SetInt("coin", -coin);
@@ -137,8 +129,7 @@ namespace Assets.Scripts.PursuitZombieMain
     {
       if (PlayerPrefs.HasKey("kill"))
       {
-        int kill1 = PursuitZombieMainUI.GetKill();
-        PlayerPrefs.SetInt("kill", kill1 + kill);
+        PlayerPrefs.SetInt("kill", PursuitZombieMainUI.GetKill() + kill);
       }
       else
         PlayerPrefs.SetInt("kill", kill);

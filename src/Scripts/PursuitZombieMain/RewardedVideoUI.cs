@@ -2,7 +2,6 @@ using Assets.SampleScene;
 using Assets.Scripts.PursuitZombieCommon;
 using System;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Assets.Scripts.PursuitZombieMain
@@ -17,56 +16,56 @@ namespace Assets.Scripts.PursuitZombieMain
     private void Start()
     {
       this.ShowAdsBtn();
-      PursuitZombieTimers.Inst.Add(3f, 1, new TimerCallback(this.TimeCheck));
+      PursuitZombieTimers.Inst.Add(3f, 1, this.TimeCheck);
     }
 
     private void OnDestroy()
     {
-      PursuitZombieTimers.Inst.Remove(new TimerCallback(this.TimeCheck));
+      PursuitZombieTimers.Inst.Remove(this.TimeCheck);
     }
 
     private void ShowAdsBtn()
     {
       foreach (Button btnRewardAd in this.BtnRewardAds)
       {
-        if ((bool) (UnityEngine.Object) btnRewardAd)
-          btnRewardAd.onClick.AddListener(new UnityAction(this.OnClick));
+        if (btnRewardAd)
+          btnRewardAd.onClick.AddListener(this.OnClick);
       }
       if (!Ads.Inst.IsReadyReward())
       {
         foreach (Button btnRewardAd in this.BtnRewardAds)
         {
-          if ((bool) (UnityEngine.Object) btnRewardAd)
-            ((Component) btnRewardAd).gameObject.SetActive(false);
+          if (btnRewardAd)
+            btnRewardAd.gameObject.SetActive(false);
         }
-        PursuitZombieTimers.Inst.Add(5f, 0, new TimerCallback(this.TimeCheck));
+        PursuitZombieTimers.Inst.Add(5f, 0, this.TimeCheck);
       }
       else
       {
         foreach (Button btnRewardAd in this.BtnRewardAds)
         {
-          if ((bool) (UnityEngine.Object) btnRewardAd)
-            ((Component) btnRewardAd).gameObject.SetActive(true);
+          if (btnRewardAd)
+            btnRewardAd.gameObject.SetActive(true);
         }
       }
-      if (!(this.ChangeCoinText != null))
+      if (this.ChangeCoinText == null)
         return;
       foreach (Button btnRewardAd in this.BtnRewardAds)
       {
-        if (!((UnityEngine.Object) btnRewardAd == (UnityEngine.Object) null))
+        if (btnRewardAd != null)
         {
-          Transform transform = ((Component) btnRewardAd).transform.Find(this.ChangeCoinText);
-          if ((UnityEngine.Object) transform == (UnityEngine.Object) null)
+          Transform txtCoin = btnRewardAd.transform.Find(this.ChangeCoinText);
+          if (txtCoin == null)
           {
-            Debug.LogWarning((object) "激励按钮没有txtCoin");
+            Debug.LogWarning("激励按钮没有txtCoin");
           }
           else
           {
-            Text component = transform.GetComponent<Text>();
-            if ((UnityEngine.Object) component == (UnityEngine.Object) null)
-              Debug.LogWarning((object) string.Empty);
+            Text text = txtCoin.GetComponent<Text>();
+            if (text == null)
+              Debug.LogWarning(string.Empty);
             else
-              component.text = "+" + (object) this.AddCoint;
+              text.text = "+" + this.AddCoint;
           }
         }
       }
@@ -78,20 +77,20 @@ namespace Assets.Scripts.PursuitZombieMain
         return;
       foreach (Button btnRewardAd in this.BtnRewardAds)
       {
-        if (!((UnityEngine.Object) btnRewardAd == (UnityEngine.Object) null) && (bool) (UnityEngine.Object) ((Component) btnRewardAd).gameObject && !((Component) btnRewardAd).gameObject.activeSelf)
+        if (btnRewardAd != null && btnRewardAd.gameObject != null && !btnRewardAd.gameObject.activeSelf)
         {
-          Debug.Log((object) "TimeCheck");
-          ((Component) btnRewardAd).gameObject.SetActive(Ads.Inst.IsReadyReward());
+          Debug.Log("TimeCheck");
+          btnRewardAd.gameObject.SetActive(Ads.Inst.IsReadyReward());
         }
       }
     }
 
     public void OnClick()
     {
-      Ads.Inst.ShowRewarded((Action) (() =>
+      Ads.Inst.ShowRewarded(() =>
       {
         PursuitZombieMainUI.AddCoin(this.AddCoint);
-      }), (Action) null);
+      }, null);
     }
   }
 }

@@ -18,8 +18,7 @@ namespace Assets.Scripts.PursuitZombieMain
     {
       for (int index = 0; index < 5; ++index)
       {
-        Transform t = this._canvas.Find("soldier" + (object) index);
-        new UpgradeSoldier(t, index, this._txtNoMoney);
+        new UpgradeSoldier(this._canvas.Find("soldier" + index), index, this._txtNoMoney);
       }
     }
   }

@@ -1,6 +1,5 @@
 using Assets.Scripts.PursuitZombieCommon;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Assets.Scripts.PursuitZombieMain
@@ -28,10 +27,8 @@ namespace Assets.Scripts.PursuitZombieMain
       this._index = i;
       Transform t = canvas.Find("lock");
       t.gameObject.SetActive(UpgradeSoldier.List[i] > PursuitZombieMainUI.GetKill());
-      Text component1 = t.Find("Numtxt").GetComponent<Text>();
-      component1.text = PursuitZombieMainUI.GetKill().ToString();
-      Button component2 = canvas.Find("btnUp").GetComponent<Button>();
-      component2.onClick.AddListener(new UnityAction(this.OnClickUp));
+      t.Find("Numtxt").GetComponent<Text>().text = PursuitZombieMainUI.GetKill().ToString();
+      canvas.Find("btnUp").GetComponent<Button>().onClick.AddListener(this.OnClickUp);
       this._txtLevel = canvas.Find("btnUp/gradetxt").GetComponent<Text>();
       this._txtCoin = canvas.Find("btnUp/Text").GetComponent<Text>();
       this.UpdateLevel();
@@ -39,14 +36,13 @@ namespace Assets.Scripts.PursuitZombieMain
 
     private void UpdateLevel()
     {
-      this._txtLevel.text = "LV " + (object) UpgradeSoldier.GetSoldier(this._index);
+      this._txtLevel.text = "LV " + UpgradeSoldier.GetSoldier(this._index);
       this._txtCoin.text = this.GetCoin().ToString();
     }
 
     private int GetCoin()
     {
-      int soldier = UpgradeSoldier.GetSoldier(this._index);
-      return soldier * 100;
+      return UpgradeSoldier.GetSoldier(this._index) * 100;
     }
 
     private void OnClickUp()
@@ -65,27 +61,27 @@ namespace Assets.Scripts.PursuitZombieMain
 
     public static void SetSoldier(int index, int level)
     {
-      PlayerPrefs.SetInt("soldier" + (object) index, level);
+      PlayerPrefs.SetInt("soldier" + index, level);
     }
 
     public static int GetSoldier(int index)
     {
-      return PlayerPrefs.GetInt("soldier" + (object) index, 1);
+      return PlayerPrefs.GetInt("soldier" + index, 1);
     }
 
     private void ShowNoMoney()
     {
       this._txtNoMoney.gameObject.SetActive(true);
-      if (PursuitZombieTimers.Inst.Exists(new TimerCallback(this.ShowNoMoneyHandler)))
+      if (PursuitZombieTimers.Inst.Exists(this.ShowNoMoneyHandler))
         return;
-      PursuitZombieTimers.Inst.Add(1f, 1, new TimerCallback(this.ShowNoMoneyHandler));
+      PursuitZombieTimers.Inst.Add(1f, 1, this.ShowNoMoneyHandler);
     }
 
     private void ShowNoMoneyHandler(object param)
     {
-      if (!((Object) this._txtNoMoney != (Object) null) || !((Object) ((Component) this._txtNoMoney).gameObject != (Object) null))
+      if (this._txtNoMoney == null || this._txtNoMoney.gameObject == null)
         return;
-      ((Component) this._txtNoMoney).gameObject.SetActive(false);
+      this._txtNoMoney.gameObject.SetActive(false);
     }
   }
 }
