@@ -1,16 +1,15 @@
 using UnityEngine;
-using PzCommon = Assets.Scripts.PursuitZombieCommon;
-using PzUI = Assets.Scripts.PursuitZombieGame.UI;
+using UnityEngine.UI;
 using Assets.Scripts.PursuitZombieCommon;
 using Assets.Scripts.PursuitZombieGame.Battle;
-using PzMain = Assets.Scripts.PursuitZombieMain;
+using Assets.Scripts.PursuitZombieMain;
 
 namespace Assets.Scripts.PursuitZombieGame.UI
 {
     public class FireProgress : MonoBehaviour
     {
         public static FireProgress Inst;
-        public UnityEngine.UI.Image Progress;
+        public Image Progress;
         public GameObject Warning;
         public GameObject InfiniteUI;
         public bool Infinite { get; set; }
@@ -24,10 +23,10 @@ namespace Assets.Scripts.PursuitZombieGame.UI
         {
             Inst = this;
             Warning.SetActive(false);
-            _totalBulletCount = PzMain.BulletUpgradeUI.GetCount();
+            _totalBulletCount = BulletUpgradeUI.GetCount();
             _bulletCount = _totalBulletCount;
-            UnityEngine.Debug.Log("子弹数量" + _bulletCount);
-            _time = UnityEngine.Time.time;
+            Debug.Log("子弹数量" + _bulletCount);
+            _time = Time.time;
         }
 
         void FixedUpdate()
@@ -35,15 +34,15 @@ namespace Assets.Scripts.PursuitZombieGame.UI
             var v = _bulletCount / (float)_totalBulletCount;
             if (Progress != null)
             {
-                Progress.transform.localScale = new UnityEngine.Vector3(v, 1, 1);
+                Progress.transform.localScale = new Vector3(v, 1, 1);
             }
             if (Warning != null)
             {
                 Warning.SetActive(v < 0.2f);
             }
-            if (_time > UnityEngine.Time.time)
+            if (_time > Time.time)
                 return;
-            _time = UnityEngine.Time.time + 0.05f;
+            _time = Time.time + 0.05f;
             if (PursuitZombiePlayer.Inst) {
                 if (!PursuitZombiePlayer.Inst.Fire && _bulletCount < _totalBulletCount) {
                     _bulletCount += 1;
@@ -80,7 +79,7 @@ namespace Assets.Scripts.PursuitZombieGame.UI
                 InfiniteUI.SetActive(true);
             _bulletCount = _totalBulletCount;
             Infinite = true;
-            PzCommon.PursuitZombieTimers.Inst.Add(time, 1, ResetInfinite);
+            PursuitZombieTimers.Inst.Add(time, 1, ResetInfinite);
         }
 
         private void ResetInfinite(object param)

@@ -105,7 +105,7 @@ namespace Assets.Scripts.PursuitZombieGame.UI
 			// next increment and does not reach 200 again for billions of frames.
 			if (Time.timeScale == 0 && AdsCount == 200)
 			{
-				Assets.SampleScene.Ads.Inst.ShowAd(true);
+				Ads.Inst.ShowAd(true);
 				_winLoseUI.ShowAd = false;
 			}
 

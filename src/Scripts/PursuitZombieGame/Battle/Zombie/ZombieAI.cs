@@ -2,7 +2,6 @@ using UnityEngine;
 using Assets.Scripts.PursuitZombieGame.Battle.Bullet;
 using Assets.Scripts.PursuitZombieGame.UI;
 using Assets.Scripts.PursuitZombieGame.Battle.People;
-using PzUI = Assets.Scripts.PursuitZombieGame.UI;
 using Assets.Scripts.PursuitZombieMain;
 
 namespace Assets.Scripts.PursuitZombieGame.Battle.Zombie
@@ -92,7 +91,7 @@ namespace Assets.Scripts.PursuitZombieGame.Battle.Zombie
                 return;
 
             _hp -= bullet.GetAtk();
-            if (_hpBar!=null) _hpBar.Value = (float)(_hp) / (float)(_totalHp);
+            if (_hpBar!=null) _hpBar.Value = (float)_hp / _totalHp;
             EffectHandler(bullet);
             if (_hp > 0)
                 return;
@@ -148,7 +147,7 @@ namespace Assets.Scripts.PursuitZombieGame.Battle.Zombie
         {
             if (ZombieCreate.Inst == null)
                 return null;
-            var zombies = ZombieCreate.Inst.GetZombies(); ;
+            var zombies = ZombieCreate.Inst.GetZombies();
             if (zombies == null)
                 return null;
             var distance = float.MaxValue;
