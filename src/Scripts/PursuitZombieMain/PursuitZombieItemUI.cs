@@ -18,12 +18,12 @@ namespace Assets.Scripts.PursuitZombieMain
       this._txtNoMoney = txtNoMoney;
       this._canvas.Find("Item0/btnUpgrade").GetComponent<Button>().onClick.AddListener(this.OnAddItem0);
       this._canvas.Find("Item1/btnUpgrade").GetComponent<Button>().onClick.AddListener(this.OnAddItem1);
-      if (!PlayerPrefs.HasKey("Item0"))
-        PursuitZombieItemUI.AddCount("Item0", 3);
-      if (!PlayerPrefs.HasKey("Item1"))
-        PursuitZombieItemUI.AddCount("Item1", 3);
-      this.UpdateItem("Item0");
-      this.UpdateItem("Item1");
+      if (!PlayerPrefs.HasKey(PursuitZombieItemUI.Item0))
+        PursuitZombieItemUI.AddCount(PursuitZombieItemUI.Item0, 3);
+      if (!PlayerPrefs.HasKey(PursuitZombieItemUI.Item1))
+        PursuitZombieItemUI.AddCount(PursuitZombieItemUI.Item1, 3);
+      this.UpdateItem(PursuitZombieItemUI.Item0);
+      this.UpdateItem(PursuitZombieItemUI.Item1);
     }
 
     private void ShowNoMoney()
@@ -43,12 +43,12 @@ namespace Assets.Scripts.PursuitZombieMain
 
     private void OnAddItem0()
     {
-      this.AddItem("Item0");
+      this.AddItem(PursuitZombieItemUI.Item0);
     }
 
     private void OnAddItem1()
     {
-      this.AddItem("Item1");
+      this.AddItem(PursuitZombieItemUI.Item1);
     }
 
     private void AddItem(string key)

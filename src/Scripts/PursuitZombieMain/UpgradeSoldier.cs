@@ -11,7 +11,7 @@ namespace Assets.Scripts.PursuitZombieMain
     private readonly Text _txtLevel;
     private readonly Text _txtCoin;
     private readonly Transform _txtNoMoney;
-    public static int[] List = new int[5]
+    public static int[] UnlockKills = new int[]
     {
       0,
       240,
@@ -26,7 +26,7 @@ namespace Assets.Scripts.PursuitZombieMain
       this._txtNoMoney = txtNoMoney;
       this._index = i;
       Transform t = canvas.Find("lock");
-      t.gameObject.SetActive(UpgradeSoldier.List[i] > PursuitZombieMainUI.GetKill());
+      t.gameObject.SetActive(UpgradeSoldier.UnlockKills[i] > PursuitZombieMainUI.GetKill());
       t.Find("Numtxt").GetComponent<Text>().text = PursuitZombieMainUI.GetKill().ToString();
       canvas.Find("btnUp").GetComponent<Button>().onClick.AddListener(this.OnClickUp);
       this._txtLevel = canvas.Find("btnUp/gradetxt").GetComponent<Text>();

@@ -44,12 +44,13 @@ namespace Assets.Scripts.PursuitZombieGame.Battle
             _shoot = this.transform.Find("Shoot");
             _soldiers = this.transform.Find("Soldiers");
 
-            // Searching from the top type down finds the highest index whose UpgradeSoldier.List
-            // value is below the kill count; if none qualifies, the index stays 0.
+            // Searching from the top type down finds the highest index whose
+            // UpgradeSoldier.UnlockKills value is below the kill count; if none qualifies, the index
+            // stays 0.
             int maxSoldierIndex = 0;
             for(int i = (PursuitZombieList.Inst.Soldiers.Length - 1); i >= 0 ; i--)
             {
-                if(UpgradeSoldier.List[i] < PursuitZombieMainUI.GetKill())
+                if(UpgradeSoldier.UnlockKills[i] < PursuitZombieMainUI.GetKill())
                 {
                     maxSoldierIndex = i;
                     break;
@@ -112,7 +113,7 @@ namespace Assets.Scripts.PursuitZombieGame.Battle
                 int maxSoldierIndex = 0;
                 for (int i = (PursuitZombieList.Inst.Soldiers.Length - 1); i >= 0; i--)
                 {
-                    if (UpgradeSoldier.List[i] < PursuitZombieMainUI.GetKill())
+                    if (UpgradeSoldier.UnlockKills[i] < PursuitZombieMainUI.GetKill())
                     {
                         maxSoldierIndex = i;
                         break;

@@ -8,10 +8,10 @@ namespace Assets.Scripts.PursuitZombieGame.UI
         /// <summary>
         /// 冷却时间
         /// </summary>
-        public const float T = 6f;
+        public const float CoolingTime = 6f;
         private static float _time;
         public Image Cooling;
-        public static float TotalTime= T;
+        public static float TotalTime= CoolingTime;
 
         void Start()
         {

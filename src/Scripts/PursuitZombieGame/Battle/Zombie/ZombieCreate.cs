@@ -42,7 +42,7 @@ namespace Assets.Scripts.PursuitZombieGame.Battle.Zombie
             _createCount -= 1;
             if (_createCount < 0)
             {
-                _time = Time.time + 10f;
+                _time = Time.time + RoundTime;
                 if (PursuitZombieScores.Inst)
                 {
                     _createCount = 10 + (PursuitZombieScores.Inst.GetScore() / 10) % 30;
